@@ -25,7 +25,7 @@ public static class Interpreter
             var payload = PluginPayloadBuilder.BuildPluginsPayload(runtimeContextId);
             // The original command rides as the last payload item, so plugin data reaches the
             // receiver ahead of it.
-            command = new Command(command.RuntimeName, CommandType.InternalTransferPluginGetAll,
+            command = new Command(command.RuntimeName, CommandType.PluginWrapper,
                 payload, command);
         }
 
@@ -38,13 +38,13 @@ public static class Interpreter
         byte[] command_response_serialized;
         if (connectionData is WsConnectionData wsConnectionData)
         {
-            command_response_serialized = WebSocketClient.SendMessage(wsConnectionData, command_serialized);
+            command_response_serialized = WebSocketClient.WebSocketClient.SendMessage(wsConnectionData, command_serialized);
         }
         else
         {
             if (connectionData is Http2ConnectionData http2ConnectionData)
             {
-                command_response_serialized = Http2Client.SendMessage(http2ConnectionData, command_serialized);
+                command_response_serialized = Http2Client.Http2Client.SendMessage(http2ConnectionData, command_serialized);
             }
             else
             {
@@ -54,7 +54,7 @@ public static class Interpreter
                 {
                     var contextPayload = BuildContextMetadataPayload(command, connectionData);
                     command = new Command(command.RuntimeName,
-                        CommandType.InternalTransferSetRuntimeContextMetadata,
+                        CommandType.ContextMetadata,
                         contextPayload, command);
                     // Re-serialize, because the bytes built earlier hold the command without the
                     // header wrapper.
