@@ -6,6 +6,6 @@ namespace Priretro.Netcore.Core.Handlers;
 internal class ProjectResultAsDtoHandler() : AbstractFunctionHandler(1, command =>
 {
     var instance = command.Payload[0];
-    var properties = instance.GetType().GetProperties().Where(p => p.CanRead).Select(p => (object)new Command(command.RuntimeName, CommandType.DtoProperty, p.Name, p.GetValue(instance)!));
+    var properties = instance.GetType().GetProperties().Where(p => p.CanRead).Select(p => (object)new Command(command.RuntimeName, CommandType.DtoProperty, p.Name, AsValue(p.GetValue(instance), command.RuntimeName)));
     return new Command(command.RuntimeName, CommandType.AsDto, properties.Prepend(new Command(command.RuntimeName, CommandType.GetType, instance.GetType().FullName!)).ToArray());
 });

@@ -1,3 +1,4 @@
+using Priretro.Netcore.Core.ReferenceCaches;
 using Priretro.Netcore.Utils.Exceptions;
 
 namespace Priretro.Netcore.Core.Handlers.Abstracts;
@@ -34,5 +35,13 @@ public abstract class AbstractHandler
     {
         var name = (string)command.Payload[1];
         return type.GetField(name) ?? throw new MissingFieldException(type.FullName, name);
+    }
+
+    /// <summary>
+    /// A value to carry inside a response: itself when the protocol encodes it, else a reference.
+    /// </summary>
+    internal static object AsValue(object? value, RuntimeName runtimeName)
+    {
+        return TypesHandler.IsPrimitiveTypeOrNull(value) ? value! : Command.CreateReference(ReferencesCacheStore.Instance.CacheReference(value!), runtimeName);
     }
 }
