@@ -9,11 +9,11 @@ public class PluginTests : ISendingPlugin, IReceivingPlugin
 {
     private string? _seen;
 
-    public string Name => "user";
+    string ISendingPlugin.Name => "user";
 
-    public object GetValue() => "ann";
+    object ISendingPlugin.GetValue() => "ann";
 
-    public void Execute(Type type, MethodInfo method)
+    void IReceivingPlugin.Execute(Type type, MethodInfo method)
     {
         _seen = $"{ReceivingPluginsExecutionContextRegistry.Values["user"]} {type.Name}.{method.Name}";
         ArgumentOutOfRangeException.ThrowIfEqual(method.Name, "Min");

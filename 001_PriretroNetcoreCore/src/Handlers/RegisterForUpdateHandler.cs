@@ -7,9 +7,9 @@ namespace Priretro.Netcore.Core.Handlers;
 /// </summary>
 internal class RegisterForUpdateHandler() : AbstractFunctionHandler(2, command =>
 {
-    _invocationContexts.Value![command.Payload[1]] = command.Payload[0];
+    _invocationContexts.Value![command.Payload[1].ToString()!] = command.Payload[0];
     return command.Payload[0];
 })
 {
-    internal static readonly ThreadLocal<ConcurrentDictionary<object, object>> _invocationContexts = new ThreadLocal<ConcurrentDictionary<object, object>>(() => new ConcurrentDictionary<object, object>());
+    internal static readonly ThreadLocal<ConcurrentDictionary<string, object>> _invocationContexts = new ThreadLocal<ConcurrentDictionary<string, object>>(() => new ConcurrentDictionary<string, object>());
 }
