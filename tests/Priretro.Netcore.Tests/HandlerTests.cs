@@ -102,6 +102,7 @@ public class HandlerTests
         Send(C(ArraySetItem, array, 1, 9));
         Assert.Equal(9, ValueOf(C(ArrayGetItem, array, 1)));
         Assert.Equal(new object[] { 1, 9 }, Send(C(RetrieveArray, array)).Payload);
+        Assert.Equal(ResolveInstance, ((Command)Send(C(RetrieveArray, C(CommandType.Array, Probe))).Payload[0]).CommandType);
     }
 
     [Fact]
