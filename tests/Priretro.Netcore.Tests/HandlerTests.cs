@@ -144,6 +144,7 @@ public class HandlerTests
         Assert.Equal((3, 9), (ValueOf(C(InvokeInstanceMethod, original, "get_X")), ValueOf(C(InvokeInstanceMethod, copy, "get_X"))));
         var update = (Command)Send(C(InvokeStaticMethod, ProbeType, "Add", C(RegisterForUpdate, 1, "key"))).Payload[1];
         Assert.Equal(1, ValueOf(C(ValueForUpdate, update.Payload)));
+        Send(C(InvokeStaticMethod, Math, "Nope", C(RegisterForUpdate, 1, "key")));
         Assert.Single(Send(C(Value, 1)).Payload);
     }
 }

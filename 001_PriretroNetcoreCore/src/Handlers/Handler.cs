@@ -77,6 +77,7 @@ public static class Handler
             // state from one command never carries over into the next.
             ExecutionResultContextRegistry.Clear();
             ReceivingPluginsExecutionContextRegistry.Clear();
+            RegisterForUpdateHandler._invocationContexts.Value!.Clear();
         }
     }
 
