@@ -57,7 +57,7 @@ public static class Handler
             if (command.CommandType == CommandType.ContextMetadata)
             {
                 Handlers[CommandType.ContextMetadata].Process(command);
-                command = (Command)((object[])command.Payload!)[1];
+                command = (Command)command.Payload[1];
             }
 
             var response = Handlers[command.CommandType].HandleCommand(command);

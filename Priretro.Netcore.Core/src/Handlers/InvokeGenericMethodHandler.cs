@@ -19,15 +19,15 @@ internal class InvokeGenericMethodHandler : AbstractDelegateHandler
     {
         Validate(command, _requiredParametersCount, GetType().Name);
 
-        var instanceRef = ((object[])command.Payload!)[0];
+        var instanceRef = command.Payload[0];
         // The method is looked up on the runtime type of the instance, not on any declared type.
         Type type = instanceRef.GetType();
-        var methodName = (string)((object[])command.Payload)[1];
+        var methodName = (string)command.Payload[1];
 
         List<Type> typesList = new List<Type>();
         // Generic arguments come either as an array of Type or as a single Type. Any other value
         // fails the cast.
-        if (((object[])command.Payload)[2] is Array genericTypes)
+        if (command.Payload[2] is Array genericTypes)
         {
             for (int i = 0; i < genericTypes.Length; i++)
             {
@@ -36,11 +36,11 @@ internal class InvokeGenericMethodHandler : AbstractDelegateHandler
         }
         else
         {
-            typesList.Add((Type)((object[])command.Payload)[2]);
+            typesList.Add((Type)command.Payload[2]);
         }
 
         // A payload of exactly three items gives an empty argument list.
-        object[] args = ((object[])command.Payload).Length > _requiredParametersCount ? ((object[])command.Payload).Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
+        object[] args = command.Payload.Length > _requiredParametersCount ? command.Payload.Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
         // Null arguments count as object for overload matching.
         Type[] argsTypes = args.Select(a => a?.GetType() ?? typeof(object)).ToArray();
 

@@ -19,12 +19,12 @@ internal class InvokeGenericStaticMethodHandler : AbstractDelegateHandler
 
         Validate(command, _requiredParametersCount, GetType().Name);
 
-        var type = (Type)((object[])command.Payload!)[0];
-        var methodName = (string)((object[])command.Payload)[1];
+        var type = (Type)command.Payload[0];
+        var methodName = (string)command.Payload[1];
 
         List<Type> typesList = new List<Type>();
         // The generic arguments are either an array of Type or one Type.
-        if (((object[])command.Payload)[2] is Array genericTypes)
+        if (command.Payload[2] is Array genericTypes)
         {
             for (int i = 0; i < genericTypes.Length; i++)
             {
@@ -33,10 +33,10 @@ internal class InvokeGenericStaticMethodHandler : AbstractDelegateHandler
         }
         else
         {
-            typesList.Add((Type)((object[])command.Payload)[2]);
+            typesList.Add((Type)command.Payload[2]);
         }
 
-        object[] args = ((object[])command.Payload!).Length > _requiredParametersCount ? ((object[])command.Payload).Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
+        object[] args = command.Payload.Length > _requiredParametersCount ? command.Payload.Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
         Type[] argsTypes = args.Select(a => a?.GetType() ?? typeof(object)).ToArray();
 
         ParameterModifier modifier = new ParameterModifier();

@@ -19,11 +19,11 @@ internal class InvokeInstanceMethodHandler : AbstractDelegateHandler
     {
         Validate(command, _requiredParametersCount, GetType().Name);
 
-        var instanceRef = ((object[])command.Payload!)[0];
+        var instanceRef = command.Payload[0];
         Type type = instanceRef.GetType();
-        var method = (string)((object[])command.Payload)[1];
+        var method = (string)command.Payload[1];
 
-        object[] args = ((object[])command.Payload!).Length > _requiredParametersCount ? ((object[])command.Payload).Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
+        object[] args = command.Payload.Length > _requiredParametersCount ? command.Payload.Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
         // A null argument is matched as object during overload lookup.
         var argsType = args.Select(a => a?.GetType() ?? typeof(object)).ToArray();
 

@@ -18,10 +18,10 @@ internal class InvokeStaticMethodHandler : AbstractDelegateHandler
     {
         Validate(command, _requiredParametersCount, GetType().Name);
 
-        var type = (Type)((object[])command.Payload!)[0];
-        var method = (string)((object[])command.Payload)[1];
+        var type = (Type)command.Payload[0];
+        var method = (string)command.Payload[1];
 
-        object[] args = ((object[])command.Payload!).Length > _requiredParametersCount ? ((object[])command.Payload).Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
+        object[] args = command.Payload.Length > _requiredParametersCount ? command.Payload.Skip(_requiredParametersCount).ToArray() : Array.Empty<object>();
         var argsType = args.Select(a => a?.GetType() ?? typeof(object)).ToArray();
 
         ParameterModifier modifier = new ParameterModifier();
