@@ -11,7 +11,7 @@ internal class GetInstanceMethodAsDelegateHandler : AbstractDelegateHandler
     {
         Validate(command, _requiredParametersCount, GetType().Name);
         var instance = command.Payload[0];
-        var method = GetMethodInfo(instance.GetType(), (string)command.Payload[1], command.Payload.Skip(2).Cast<Type>().ToArray());
+        var method = GetMethodInfo(instance.GetType(), (string)command.Payload[1], command.Payload.Skip(_requiredParametersCount).Cast<Type>().ToArray());
         return CreateDelegate(method, instance);
     }
 }

@@ -11,7 +11,7 @@ internal class GetStaticMethodAsDelegateHandler : AbstractDelegateHandler
     {
         Validate(command, _requiredParametersCount, GetType().Name);
         var type = (Type)command.Payload[0];
-        var method = GetMethodInfo(type, (string)command.Payload[1], command.Payload.Skip(2).Cast<Type>().ToArray(), isStatic: true);
+        var method = GetMethodInfo(type, (string)command.Payload[1], command.Payload.Skip(_requiredParametersCount).Cast<Type>().ToArray(), isStatic: true);
         return CreateDelegate(method, null);
     }
 }
